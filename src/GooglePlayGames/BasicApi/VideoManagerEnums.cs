@@ -1,0 +1,31 @@
+namespace GooglePlayGames.BasicApi
+{
+    /// <summary>
+    /// Unknown is -1 in all three enums; VideoCaptureOverlayState has no 0 member and starts Shown
+    /// at 1.
+    /// </summary>
+    public enum VideoCaptureMode
+    {
+        Unknown = -1,
+        File = 0,
+        Stream = 1
+    }
+
+    public enum VideoQualityLevel
+    {
+        Unknown = -1,
+        SD = 0,
+        HD = 1,
+        XHD = 2,
+        FullHD = 3,
+    }
+
+    public enum VideoCaptureOverlayState
+    {
+        Unknown = -1,
+        Shown = 1,
+        Started = 2,
+        Stopped = 3,
+        Dismissed = 4,
+    }
+}
