@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
-using DG.Tweening;
 
 public class AI_Movement : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
-using UnityEngine.SocialPlatforms;
 
 // THIS SCRIPT HOLDS ALL THE INFORMATION RELATED TO THE GARAGE AND VARIOUS THINGS LIKE CAMERA FOCUSING/PRICES/UPGRADES ETC.
 
@@ -393,6 +392,10 @@ public class Garage_Manager : MonoBehaviour
             Mathf.LerpAngle(theCam.transform.eulerAngles.y, targetRot.y, lerpSpeed * Time.deltaTime),
             Mathf.LerpAngle(theCam.transform.eulerAngles.z, targetRot.z, lerpSpeed * Time.deltaTime));
 
+        if (Input.GetKeyDown(KeyCode.F1))
+        {
+            GetComponent<Main_Menu_Manger>().GiveMoney();
+        }
         if (Input.GetKeyDown(KeyCode.F2))
         {
             Debug.Log("_____RESETTED all purchases");

@@ -19,8 +19,8 @@ public class Info_Prompter : MonoBehaviour
         else
         {
             _instance = this;
+            myInfoPrompterInstance = this;
         }
-        myInfoPrompterInstance = this;
     }
 
     private void Start()

@@ -104,7 +104,7 @@ public class Main_Menu_Manger : MonoBehaviour {
 		if(PlayerPrefs.GetInt("PL_Money") >= 30000 && PlayerPrefs.GetInt("PL_KC") == 0){
 			PlayerPrefs.SetInt ("PL_KC", 1);
 
-			Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100.0f, (bool success) => {
+			Social.ReportProgress(myAchievements.achievement_kaching, 100.0f, (bool success) => {
 				if(success){
 					Debug.Log("Completed Achievement KA CHING!");
 				}
@@ -234,6 +234,7 @@ public class Main_Menu_Manger : MonoBehaviour {
 	}
 
 	public void OpenUnityPP(){
+		Application.OpenURL ("https://unity3d.com/legal/privacy-policy");
 	}
 
 	public void OpenPPCompany(){

@@ -1,13 +1,11 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
 
-using UnityEngine.Purchasing.Security;
 
 
 using System;
 using UnityEngine.UI;
 
-using UnityEngine.Purchasing.Extension;
 
 namespace FENLANO
 {

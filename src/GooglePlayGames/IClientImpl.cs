@@ -1,5 +1,4 @@
 using System;
-using Google.MiniJSON;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.Native;
 using GooglePlayGames.Native.PInvoke;
