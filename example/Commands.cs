@@ -25,7 +25,8 @@ public static class Commands
             case "quit":
                 return false;
             case "frames":
-                for (int i = int.Parse(arg); i > 0 && !Application.quitRequested; i--) Engine.RunFrame();
+                if (!int.TryParse(arg, out int frames)) { Console.WriteLine("Usage: frames 60"); break; }
+                for (; frames > 0 && !Application.quitRequested; frames--) Engine.RunFrame();
                 break;
             case "key":
                 if (!Enum.TryParse(arg, out KeyCode key)) { Console.WriteLine("Unknown key: " + arg); break; }
