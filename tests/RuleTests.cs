@@ -53,25 +53,27 @@ public class RuleTests : Play
         Assert.True(levels[1].isUnlocked && !levels[2].isUnlocked);
     }
 
+    /// <summary>Puts the player on the track at z and runs the frames that check its triggers.</summary>
+    static void PlaceOnTrack(playerPosition pp, float z, int frames)
+    {
+        pp.transform.position = new Vector3(0, 0, z);
+        Do("frames " + frames);
+    }
+
     [Fact]
     public void Path_index_moves_only_forward_and_a_checkpoint_counts_once()
     {
         ToRace();
         var pp = Live<playerPosition>();
         var rm = Live<Rank_Manager>();
-        pp.transform.position = new Vector3(0, 0, 60);
-        Do("frames 1");
+        PlaceOnTrack(pp, 60, 1);
         Assert.Equal(7, pp.currentIndex);
-        pp.transform.position = new Vector3(0, 0, 20);
-        Do("frames 1");
+        PlaceOnTrack(pp, 20, 1);
         Assert.Equal(7, pp.currentIndex);
         float left = rm.timeLeft;
-        pp.transform.position = new Vector3(0, 0, 35);
-        Do("frames 1");
-        pp.transform.position = new Vector3(0, 0, 45);
-        Do("frames 1");
-        pp.transform.position = new Vector3(0, 0, 35);
-        Do("frames 1");
+        PlaceOnTrack(pp, 35, 1);
+        PlaceOnTrack(pp, 45, 1);
+        PlaceOnTrack(pp, 35, 1);
         Assert.Equal(1, Live<Menu_Manager>().checkPointsPassed);
         Assert.Equal(left + 10 - 3 / 60f, rm.timeLeft, 3);
     }
@@ -86,14 +88,11 @@ public class RuleTests : Play
         pp.InitializeValues();
         Assert.True(pp.reverseRace);
         Assert.Equal(-1, pp.transform.forward.z, 3);
-        pp.transform.position = new Vector3(0, 0, 80);
-        Do("frames 1");
+        PlaceOnTrack(pp, 80, 1);
         Assert.Equal(7, pp.currentIndex);
-        pp.transform.position = new Vector3(0, 0, 90);
-        Do("frames 1");
+        PlaceOnTrack(pp, 90, 1);
         Assert.Equal(7, pp.currentIndex);
-        pp.transform.position = new Vector3(0, 0, 0);
-        Do("frames 2");
+        PlaceOnTrack(pp, 0, 2);
         Assert.True(Live<Menu_Manager>().gameOverScreen.activeSelf);
     }
 
