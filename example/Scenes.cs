@@ -30,7 +30,7 @@ public static class Scenes
         var saver = Add<Sprite_Saver>("Sprite_Saver");
         saver.defaultSprite = NewSprite("Default_Exit_Ad");
         saver.defaultURL = "http://games.example/more-games";
-        var exitAds = Add<Exit_Ads>("Exit_Ads");
+        var exitAds = saver.gameObject.AddComponent<Exit_Ads>();
         exitAds.phpURLUserData = server.RegisterURL;
         exitAds.UrlGetCampaign = server.CampaignsURL;
         exitAds.clickCounterURL = server.ClickCounterURL;

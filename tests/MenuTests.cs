@@ -105,10 +105,14 @@ public class MenuTests : Play
         saver.currentIndex = 1;
         Do("Exit_Ads.ClickExitAd");
         Assert.Equal(clicks + 1, server.ClickCount("cr-102"));
-        Load("Main_Menu");
-        Do("frames 3");
+        ToRace();
+        Do("Menu_Manager.BackToMainMenu", "frames 3", "Main_Menu_Manger.ShowExitPromptScreen true");
         Assert.Equal(gameId, Live<Exit_Ads>().gameid);
         Assert.Single(Log.Split('\n').Where(l => l.StartsWith("Downloaded Exit Ads")));
+        string shown = Live<Exit_Ads>().creativeID[saver.currentIndex];
+        clicks = server.ClickCount(shown);
+        Do("Exit_Ads.ClickExitAd");
+        Assert.Equal(clicks + 1, server.ClickCount(shown));
     }
 
     [Fact]
