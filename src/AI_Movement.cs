@@ -225,7 +225,7 @@ public class AI_Movement : MonoBehaviour
             }
             else if (reverseRace)
             {
-                if (currentIndex >= endIndex)
+                if (currentIndex > endIndex)
 
                 {
                     ManageSpeed();
@@ -250,11 +250,11 @@ public class AI_Movement : MonoBehaviour
                         else if (Vector3.Distance(transform.position, point) <= nodeFollowDistance)
                         {
                             if (enablePositionLogging)
-                                Debug.Log("Reached point " + myPath.nodes[currentIndex].name);
+                                Debug.Log("Reached point " + myPath.nodes[currentIndex - 1].name);
 
-                            if (myPath.nodes[currentIndex].GetComponent<Node_Speed_Info>() != null)
+                            if (myPath.nodes[currentIndex - 1].GetComponent<Node_Speed_Info>() != null)
                             {
-                                Node_Speed_Info nsi = myPath.nodes[currentIndex].GetComponent<Node_Speed_Info>();
+                                Node_Speed_Info nsi = myPath.nodes[currentIndex - 1].GetComponent<Node_Speed_Info>();
                                 if (nsi.operation == Node_Speed_Info.typeOfSpeed.ReverseInc
                                     || nsi.operation == Node_Speed_Info.typeOfSpeed.DecReverseInc
                                     || nsi.operation == Node_Speed_Info.typeOfSpeed.BothInc)
@@ -295,9 +295,9 @@ public class AI_Movement : MonoBehaviour
                     {
 
 
-                        if (myPath.nodes[currentIndex].GetComponent<Node_Speed_Info>() != null)
+                        if (myPath.nodes[currentIndex - 1].GetComponent<Node_Speed_Info>() != null)
                         {
-                            Node_Speed_Info nsi = myPath.nodes[currentIndex].GetComponent<Node_Speed_Info>();
+                            Node_Speed_Info nsi = myPath.nodes[currentIndex - 1].GetComponent<Node_Speed_Info>();
                             if (nsi.operation == Node_Speed_Info.typeOfSpeed.ReverseInc
                                 || nsi.operation == Node_Speed_Info.typeOfSpeed.DecReverseInc
                                 || nsi.operation == Node_Speed_Info.typeOfSpeed.BothInc)
@@ -330,7 +330,7 @@ public class AI_Movement : MonoBehaviour
                             speed = 0f;
                         }
                         if (enablePositionLogging)
-                            Debug.Log("Reached point " + myPath.nodes[currentIndex].name);
+                            Debug.Log("Reached point " + myPath.nodes[currentIndex - 1].name);
 
                         currentIndex--;
 
@@ -399,8 +399,8 @@ public class AI_Movement : MonoBehaviour
         }
         else if(reverseRace)
         {
-            transform.position = myPath.nodes[currentIndex+1].position + new Vector3(0, 1, 0);
-            transform.LookAt(myPath.nodes[currentIndex].position);
+            transform.position = myPath.nodes[currentIndex].position + new Vector3(0, 1, 0);
+            transform.LookAt(myPath.nodes[currentIndex - 1].position);
         }
 
         speed = 1.0f;
@@ -427,7 +427,7 @@ public class AI_Movement : MonoBehaviour
     {
         if (!forcedDecrease)
         {
-            if (myBC.steer <= 0.2f)
+            if (Mathf.Abs(myBC.steer) <= 0.2f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_2)
                 {
@@ -447,7 +447,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1.0f;
                 }
             }
-            else if (myBC.steer > 0.2f && myBC.steer <= 0.4f)
+            else if (Mathf.Abs(myBC.steer) > 0.2f && Mathf.Abs(myBC.steer) <= 0.4f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_4)
                 {
@@ -467,7 +467,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1.0f;
                 }
             }
-            else if (myBC.steer > 0.4f && myBC.steer <= 0.6f)
+            else if (Mathf.Abs(myBC.steer) > 0.4f && Mathf.Abs(myBC.steer) <= 0.6f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_6)
                 {
@@ -487,7 +487,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1.0f;
                 }
             }
-            else if (myBC.steer > 0.6f && myBC.steer <= 0.8f)
+            else if (Mathf.Abs(myBC.steer) > 0.6f && Mathf.Abs(myBC.steer) <= 0.8f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_8)
                 {
@@ -507,7 +507,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1.0f;
                 }
             }
-            else if (myBC.steer > 0.8f && myBC.steer <= 1f)
+            else if (Mathf.Abs(myBC.steer) > 0.8f && Mathf.Abs(myBC.steer) <= 1f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_10)
                 {
@@ -527,7 +527,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1.0f;
                 }
             }
-            else if (myBC.steer > 1f)
+            else if (Mathf.Abs(myBC.steer) > 1f)
             {
                 if (myBC.speed >= maxAllowedSpeed* abs.Steer_More_10)
                 {

@@ -137,14 +137,15 @@ public class Exit_Ads : MonoBehaviour {
 
 			// Campaign fields are read by position: 3 is the click link, 4 the creative id, 5 the
 			// image URL.
-			imageurl1 = m_str [0] [5].ToString ();
-			imageurl2 = m_str [1] [5].ToString ();
+			// With fewer than three campaigns the missing ones stay null, so they are skipped below.
+			imageurl1 = m_str.Count > 0 ? m_str [0] [5].ToString () : null;
+			imageurl2 = m_str.Count > 1 ? m_str [1] [5].ToString () : null;
 
-			imageurl3 = m_str [2] [5].ToString ();
+			imageurl3 = m_str.Count > 2 ? m_str [2] [5].ToString () : null;
 
-			imageLinkUrl1 = m_str [0] [3].ToString ();
-			imageLinkUrl2 = m_str [1] [3].ToString ();
-			imageLinkUrl3 = m_str [2] [3].ToString ();
+			imageLinkUrl1 = m_str.Count > 0 ? m_str [0] [3].ToString () : null;
+			imageLinkUrl2 = m_str.Count > 1 ? m_str [1] [3].ToString () : null;
+			imageLinkUrl3 = m_str.Count > 2 ? m_str [2] [3].ToString () : null;
 
 			// The Sprite_Saver arrays are replaced with new ones of this size, so sprites from an
 			// earlier fetch are dropped.
@@ -237,6 +238,8 @@ public class Exit_Ads : MonoBehaviour {
 
 		WWW www = new WWW (imageurl1);
 		yield return www;
+		// A failed download stores no sprite, so s1 stays null and a later start asks for campaigns again.
+		if (www.error != null) yield break;
 
 
 		if (www != null) {
@@ -256,6 +259,7 @@ public class Exit_Ads : MonoBehaviour {
 
 		WWW www = new WWW (imageurl2);
 		yield return www;
+		if (www.error != null) yield break;
 
 
 		if (www != null) {
@@ -275,6 +279,7 @@ public class Exit_Ads : MonoBehaviour {
 
 		WWW www = new WWW (imageurl3);
 		yield return www;
+		if (www.error != null) yield break;
 
 
 		if (www != null) {
@@ -295,6 +300,7 @@ public class Exit_Ads : MonoBehaviour {
 
 		WWW www = new WWW (url);
 		yield return www;
+		if (www.error != null) yield break;
 		
 
 		if (www != null) {
@@ -319,9 +325,8 @@ public class Exit_Ads : MonoBehaviour {
 
 		string gid = ""+gameid;
 
-		// Reports the creative currently on screen. Sprite_Saver.currentIndex must be within the
-		// creativeID length.
-		if (creativeID [Sprite_Saver._Instance.currentIndex] != null) {
+		// Reports the creative currently on screen; nothing before campaigns have arrived.
+		if (Sprite_Saver._Instance.currentIndex < creativeID.Length && creativeID [Sprite_Saver._Instance.currentIndex] != null) {
 			Getfrom.AddField ("creativeId", creativeID [Sprite_Saver._Instance.currentIndex]);
 			Getfrom.AddField ("requestFrom", Rfrom);
 			WWW www1 = new WWW (clickCounterURL, Getfrom);

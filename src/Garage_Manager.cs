@@ -400,6 +400,9 @@ public class Garage_Manager : MonoBehaviour
         {
             Debug.Log("_____RESETTED all purchases");
             PlayerPrefs.DeleteAll();
+            currentBike.Prices_Upgrades.bikeEngineLevel = 0;
+            currentBike.Prices_Upgrades.bikeBrakesLevel = 0;
+            currentBike.Prices_Upgrades.bikeTyresLevel = 0;
             FillValuesForCurrentBike();
         }
         if (Input.GetKeyDown(KeyCode.F3))

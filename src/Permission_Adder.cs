@@ -37,10 +37,13 @@ public class Permission_Adder : MonoBehaviour
             permissionInterface.SetActive(true);
             if (!UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE))
             {
+                //One request at a time : the answer lets Update go on
+                permissionAskedOnce = true;
                 Invoke("RequestPermissionES", 0.5f);
             }
             if (UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE) && !UniAndroidPermission.IsPermitted(AndroidPermission.CALL_PHONE))
             {
+                permissionAskedOnce = true;
                 Invoke("RequestPermissionCP", 0.5f);
             }
             if (UniAndroidPermission.IsPermitted(AndroidPermission.CALL_PHONE))
@@ -84,17 +87,20 @@ public class Permission_Adder : MonoBehaviour
 
     void OnAllow()
     {
+        permissionAskedOnce = false;
         debugText.text = "WRITE_EXTERNAL_STORAGE is permitted NOW!!";
     }
 
     void OnDeny()
     {
+        permissionAskedOnce = false;
         debugText.text = "WRITE_EXTERNAL_STORAGE is NOT permitted...";
     }
 
     void OnDenyAndNeverAskAgain()
     {
         debugText.text = "WRITE_EXTERNAL_STORAGE is NOT permitted and checked never ask again option";
+        SkipGivingPermissions();
     }
 
     void SkipGivingPermissions()

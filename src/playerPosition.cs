@@ -74,12 +74,12 @@ public class playerPosition : MonoBehaviour {
 			Debug.Log ("Resetted the player due to hieght falling, lastY = " + lastTop + " currentY = " + transform.position.y);
 
 			if (!reverseRace) {
-				// Respawns one node behind, one unit up, facing the node ahead. Needs currentIndex
-				// from 1 to node count minus 2.
-				transform.position = referencePath.nodes [currentIndex - 1].position + new Vector3 (0, 1, 0);
+				// Respawns one node behind, one unit up, facing the node ahead; before the first node
+				// is passed, on that node. Needs currentIndex up to node count minus 2.
+				transform.position = referencePath.nodes [Mathf.Max (currentIndex - 1, 0)].position + new Vector3 (0, 1, 0);
 				transform.LookAt (referencePath.nodes [currentIndex + 1]);
 			} else {
-				transform.position = referencePath.nodes [currentIndex + 1].position + new Vector3 (0, 1, 0);
+				transform.position = referencePath.nodes [Mathf.Min (currentIndex + 1, referencePath.nodes.Length - 1)].position + new Vector3 (0, 1, 0);
 				transform.LookAt (referencePath.nodes [currentIndex - 1]);
 			}
 			lastTop = transform.position.y;
@@ -90,10 +90,10 @@ public class playerPosition : MonoBehaviour {
 	public void ForcedResetPosition(){
 		gameObject.SetActive (false);
 		if (!reverseRace) {
-			transform.position = referencePath.nodes [currentIndex - 1].position + new Vector3 (0, 1, 0);
+			transform.position = referencePath.nodes [Mathf.Max (currentIndex - 1, 0)].position + new Vector3 (0, 1, 0);
 			transform.LookAt (referencePath.nodes [currentIndex + 1]);
 		} else {
-			transform.position = referencePath.nodes [currentIndex + 1].position + new Vector3 (0, 1, 0);
+			transform.position = referencePath.nodes [Mathf.Min (currentIndex + 1, referencePath.nodes.Length - 1)].position + new Vector3 (0, 1, 0);
 			transform.LookAt (referencePath.nodes [currentIndex - 1]);
 		}
 		lastTop = transform.position.y;

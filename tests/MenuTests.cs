@@ -1,4 +1,6 @@
 // One test a job of the menu scene, driven as a player would.
+using System;
+using System.IO;
 using System.Linq;
 using FENLANO;
 using UnityEngine;
@@ -113,6 +115,22 @@ public class MenuTests : Play
         clicks = server.ClickCount(shown);
         Do("Exit_Ads.ClickExitAd");
         Assert.Equal(clicks + 1, server.ClickCount(shown));
+        string file = Path.Combine(AppContext.BaseDirectory, "campaigns.json"), all = File.ReadAllText(file);
+        try
+        {
+            File.WriteAllText(file, "[]");
+            Engine.Reset();
+            Load("Main_Menu");
+            Do("frames 5", "Main_Menu_Manger.ShowExitPromptScreen true", "Exit_Ads.ClickExitAd");
+            File.WriteAllText(file, "[[\"1\", \"Gone\", \"android\", \"http://games.example/gone\", \"cr-201\", \"{server}/images/cr-201.jpg\"]]");
+            Engine.Reset();
+            Load("Main_Menu");
+            Do("frames 5");
+        }
+        finally { File.WriteAllText(file, all); }
+        Assert.Null(Sprite_Saver._Instance.s1);
+        Assert.Equal("http://games.example/gone", Sprite_Saver._Instance.s1Link);
+        Assert.DoesNotContain("ERROR", Log);
     }
 
     [Fact]
@@ -295,6 +313,7 @@ public class MenuTests : Play
         Assert.True(pa.permissionInterface.activeSelf);
         Do("Permission_Adder.ShowPermissions", "frames 120");
         Assert.True(UniAndroidPermission.IsPermitted(AndroidPermission.CALL_PHONE));
+        Assert.Single(Log.Split('\n'), l => l.StartsWith("requesting WRITE_EXTERNAL"));
         Assert.False(pa.permissionInterface.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("PermissionsAsked"));
         Load("Main_Menu");

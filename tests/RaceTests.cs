@@ -124,5 +124,16 @@ public class RaceTests : Play
         Do("playerPosition.ForcedResetPosition");
         Assert.Equal((pp.currentIndex - 1) * 10, pp.transform.position.z, 3);
         Assert.Equal(0, pp.transform.position.x, 3);
+        pp.InitializeValues();
+        pp.transform.position += new Vector3(0, -6, 0);
+        Do("frames 1");
+        Assert.True(pp.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 1, 0), pp.transform.position);
+        pp.startIndex = Scenes.NodeCount - 1;
+        pp.endIndex = 1;
+        pp.InitializeValues();
+        Do("playerPosition.ForcedResetPosition");
+        Assert.Equal(new Vector3(0, 1, (Scenes.NodeCount - 1) * 10), pp.transform.position);
+        Assert.Equal(-1, pp.transform.forward.z, 1);
     }
 }

@@ -51,6 +51,16 @@ public class RuleTests : Play
         Assert.Equal("01 : 15 : 25", levels[1].bestTimeText.text);
         Assert.Equal("10 : 05 : 75", levels[2].bestTimeText.text);
         Assert.True(levels[1].isUnlocked && !levels[2].isUnlocked);
+        PlayerPrefs.SetFloat("LV0_Best", 5f);
+        PlayerPrefs.SetFloat("LV1_Best", 12.5f);
+        PlayerPrefs.SetFloat("LV2_Best", 75f);
+        PlayerPrefs.SetInt("LV2_UL", 1);
+        Load("Main_Menu");
+        levels = Live<Level_Manager>().levelDetails;
+        Assert.Equal("00 : 05 : 00", levels[0].bestTimeText.text);
+        Assert.Equal("00 : 12 : 50", levels[1].bestTimeText.text);
+        Assert.Equal("01 : 15 : 00", levels[2].bestTimeText.text);
+        Assert.True(levels[2].isUnlocked);
     }
 
     /// <summary>Puts the player on the track at z and runs the frames that check its triggers.</summary>
@@ -111,10 +121,34 @@ public class RuleTests : Play
         bc.steer = 0.1f;
         Do("frames 1");
         Assert.Equal(1, bc.accel);
+        bc.speed = 0.85f * max;
+        bc.steer = -0.5f;
+        Do("frames 1");
+        Assert.Equal(-1, bc.accel);
         ai.enablePositionLogging = true;
         Do("frames 240");
         Assert.Contains("Speed Boosted!", Log);
         Assert.Contains("Break applied for 0.5s", Log);
+    }
+
+    [Fact]
+    public void AI_in_a_reverse_race_resets_from_the_last_node_and_finishes_at_node_0()
+    {
+        Do("Splash_Script.TapToStart", "Main_Menu_Manger.Play", "frames 60", "Garage_Manager.GoNextToCharacterSelection",
+            "frames 60", "Garage_Manager.GoNextToCharacterSelection", "Level_Manager.ApplyLevel 0");
+        while (Live<Rank_Manager>() == null) Engine.RunFrame();
+        var ais = Live<Rank_Manager>().aiRacers;
+        ais[0].startIndex = 3;
+        ais[0].endIndex = 0;
+        ais[1].startIndex = Scenes.NodeCount - 1;
+        ais[1].endIndex = 0;
+        Do("frames 1");
+        ais[1].transform.position += new Vector3(0, -6, 0);
+        Do("frames 1");
+        Assert.Equal(1, ais[1].transform.position.y, 3);
+        Do("frames 500");
+        Assert.All(ais, ai => Assert.True(ai.completedRace));
+        Assert.DoesNotContain("ERROR", Log);
     }
 
     [Fact]
