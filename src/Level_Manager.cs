@@ -28,6 +28,8 @@ public class Level_Manager : MonoBehaviour {
 	public Image blockingIMG;
 
 	AsyncOperation ao;
+	//At least two decimals , so the best time Substrings below always fit
+	const string bestTimeFormat = "0.00######";
 	void Start(){
 		loadingScreen.SetActive(false);
 		blockingIMG.gameObject.SetActive (false);
@@ -66,24 +68,24 @@ public class Level_Manager : MonoBehaviour {
 					levelDetails[i].bestTimeText.text = "-- : -- : --";
 				}else if(tempBest >= 0){	//Have time
 					if(tempBest < 10){		//Less than 10 seconds
-						levelDetails[i].bestTimeText.text = "00 : 0" + tempBest.ToString("0.00######").Substring(0,1) + " : " + tempBest.ToString("0.00######").Substring(2,2);
+						levelDetails[i].bestTimeText.text = "00 : 0" + tempBest.ToString(bestTimeFormat).Substring(0,1) + " : " + tempBest.ToString(bestTimeFormat).Substring(2,2);
 					}else if(tempBest < 60){	//Less than 60 seconds, but more than 10 seconds
-						levelDetails[i].bestTimeText.text = "00 : " + tempBest.ToString("0.00######").Substring(0,2) + " : " + tempBest.ToString("0.00######").Substring(3,2);
+						levelDetails[i].bestTimeText.text = "00 : " + tempBest.ToString(bestTimeFormat).Substring(0,2) + " : " + tempBest.ToString(bestTimeFormat).Substring(3,2);
 					}else{		//Minutes...
 						int minutes = (int)tempBest/60;
 						int secs = (int)tempBest%60;
 
 						if(minutes < 10){	//min is single digit
 							if(secs < 10){		//sec is single digit
-								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}else{				//sec is double digit
-								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}
 						}else{				//min is double digit
 							if(secs < 10){		//sec is single digit
-								levelDetails[i].bestTimeText.text = minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}else{				//sec is double digit
-								levelDetails[i].bestTimeText.text = minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}
 						}
 
@@ -110,24 +112,24 @@ public class Level_Manager : MonoBehaviour {
 					levelDetails[i].bestTimeText.text = "-- : -- : --";
 				}else if(tempBest > 0){	//Have time
 					if(tempBest < 10){		//Less than 10 seconds
-						levelDetails[i].bestTimeText.text = "00 : 0" + tempBest.ToString("0.00######").Substring(0,1) + " : " + tempBest.ToString("0.00######").Substring(2,2);
+						levelDetails[i].bestTimeText.text = "00 : 0" + tempBest.ToString(bestTimeFormat).Substring(0,1) + " : " + tempBest.ToString(bestTimeFormat).Substring(2,2);
 					}else if(tempBest < 60){	//Less than 60 seconds, but more than 10 seconds
-						levelDetails[i].bestTimeText.text = "00 : " + tempBest.ToString("0.00######").Substring(0,2) + " : " + tempBest.ToString("0.00######").Substring(3,2);
+						levelDetails[i].bestTimeText.text = "00 : " + tempBest.ToString(bestTimeFormat).Substring(0,2) + " : " + tempBest.ToString(bestTimeFormat).Substring(3,2);
 					}else{		//Minutes...
 						int minutes = (int)tempBest/60;
 						int secs = (int)tempBest%60;
 
 						if(minutes < 10){	//min is single digit
 							if(secs < 10){		//sec is single digit
-								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}else{				//sec is double digit
-								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = "0" + minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}
 						}else{				//min is double digit
 							if(secs < 10){		//sec is single digit
-								levelDetails[i].bestTimeText.text = minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = minutes.ToString() + " : 0" + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}else{				//sec is double digit
-								levelDetails[i].bestTimeText.text = minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString("0.00######").Substring(2,2);
+								levelDetails[i].bestTimeText.text = minutes.ToString() + " : " + secs.ToString() + " : " + (tempBest % 1).ToString(bestTimeFormat).Substring(2,2);
 							}
 						}
 					}

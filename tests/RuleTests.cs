@@ -134,9 +134,7 @@ public class RuleTests : Play
     [Fact]
     public void AI_in_a_reverse_race_resets_from_the_last_node_and_finishes_at_node_0()
     {
-        Do("Splash_Script.TapToStart", "Main_Menu_Manger.Play", "frames 60", "Garage_Manager.GoNextToCharacterSelection",
-            "frames 60", "Garage_Manager.GoNextToCharacterSelection", "Level_Manager.ApplyLevel 0");
-        while (Live<Rank_Manager>() == null) Engine.RunFrame();
+        ToRace(0, false);
         var ais = Live<Rank_Manager>().aiRacers;
         ais[0].startIndex = 3;
         ais[0].endIndex = 0;
