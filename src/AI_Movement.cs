@@ -400,7 +400,7 @@ public class AI_Movement : MonoBehaviour
         else if(reverseRace)
         {
             transform.position = myPath.nodes[currentIndex].position + new Vector3(0, 1, 0);
-            transform.LookAt(myPath.nodes[currentIndex - 1].position);
+            transform.LookAt(myPath.nodes[Mathf.Max(currentIndex - 1, 0)].position);
         }
 
         speed = 1.0f;

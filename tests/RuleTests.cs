@@ -132,17 +132,21 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void AI_in_a_reverse_race_resets_from_the_last_node_and_finishes_at_node_0()
+    public void AI_in_a_reverse_race_resets_from_either_end_node_and_finishes_at_node_0()
     {
         ToRace(0, false);
         var ais = Live<Rank_Manager>().aiRacers;
-        ais[0].startIndex = 3;
+        ais[0].startIndex = 1;
         ais[0].endIndex = 0;
         ais[1].startIndex = Scenes.NodeCount - 1;
         ais[1].endIndex = 0;
         Do("frames 1");
         ais[1].transform.position += new Vector3(0, -6, 0);
-        Do("frames 1");
+        for (int fall = 0; fall < 2; fall++)
+        {
+            ais[0].transform.position += new Vector3(0, -6, 0);
+            Do("frames 1");
+        }
         Assert.Equal(1, ais[1].transform.position.y, 3);
         Do("frames 500");
         Assert.All(ais, ai => Assert.True(ai.completedRace));
