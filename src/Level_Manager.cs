@@ -28,7 +28,7 @@ public class Level_Manager : MonoBehaviour {
 	public Image blockingIMG;
 
 	AsyncOperation ao;
-	//At least two decimals , so the best time Substrings below always fit
+	//At least two decimals, so the best time Substrings below always fit
 	const string bestTimeFormat = "0.00######";
 	void Start(){
 		loadingScreen.SetActive(false);

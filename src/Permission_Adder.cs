@@ -37,7 +37,7 @@ public class Permission_Adder : MonoBehaviour
             permissionInterface.SetActive(true);
             if (!UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE))
             {
-                //One request at a time : the answer lets Update go on
+                //One request at a time, the answer lets Update go on
                 permissionAskedOnce = true;
                 Invoke("RequestPermissionES", 0.5f);
             }
