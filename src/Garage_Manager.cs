@@ -282,7 +282,7 @@ public class Garage_Manager : MonoBehaviour
         if (PlayerPrefs.GetInt("PL_BS")==0 && currentBike.Prices_Upgrades.bikeBrakesLevel == 3 && currentBike.Prices_Upgrades.bikeTyresLevel == 3 && currentBike.Prices_Upgrades.bikeEngineLevel == 3)
         {
             PlayerPrefs.SetInt("PL_BS", 1);
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_BIG_SHOT", 100.0f, (bool success) =>
+            Social.ReportProgress(myAchievements.achievement_big_shot, 100.0f, (bool success) =>
             {
                 if (success)
                 {
@@ -525,7 +525,7 @@ public class Garage_Manager : MonoBehaviour
             if (PlayerPrefs.GetInt("PL_BK") == 0)
             {
                 PlayerPrefs.SetInt("PL_BK", 1);
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_BIKE_KEEPER", 100.0f, (bool success) =>
+                Social.ReportProgress(myAchievements.achievement_bike_keeper, 100.0f, (bool success) =>
                 {
                     if (success)
                     {
@@ -685,7 +685,7 @@ public class Garage_Manager : MonoBehaviour
         if (PlayerPrefs.GetInt("PL_MM")==0 && nColored >= 2)
         {
             PlayerPrefs.SetInt("PL_MM", 1);
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_MARVELLOUS_MALES", 100.0f, (bool success) =>
+            Social.ReportProgress(myAchievements.achievement_marvellous_males, 100.0f, (bool success) =>
             {
                 if (success)
                 {

@@ -143,7 +143,7 @@ public class playerPosition : MonoBehaviour {
 		if (col.tag == "Player_CP") {
 			//Play CP SOUND HERE
 			cpAS.Play ();
-			rm.IncreaseCPTime ((float)mm.allLevels [mm.currentLevelIndex].timePerCP);
+			rm.IncreaseCPTime (mm.allLevels [mm.currentLevelIndex].timePerCP);
 			// CP VFX SHOWTEXT HERE
 			myPB.ShowCPText ("+" + mm.allLevels [mm.currentLevelIndex].timePerCP + "s");
 			mm.checkPointsPassed++;
