@@ -151,8 +151,7 @@ public class AI_Movement : MonoBehaviour
                                     }
                                 }
                             }
-                            string strin = myPath.nodes[currentIndex].gameObject.name.Substring(5);
-                            currentIndex = int.Parse(strin)+1;
+                            currentIndex = int.Parse(myPath.nodes[currentIndex].gameObject.name.Substring(5))+1;
 
                         }
                     }
@@ -286,8 +285,7 @@ public class AI_Movement : MonoBehaviour
                                 }
                             }
 
-                            string strin = myPath.nodes[currentIndex].gameObject.name.Substring(5);
-                            currentIndex = int.Parse(strin) - 1;
+                            currentIndex = int.Parse(myPath.nodes[currentIndex].gameObject.name.Substring(5)) - 1;
 
                         }
                     }

@@ -55,9 +55,7 @@ public class Exit_Ads : MonoBehaviour {
         }
         WWWForm form = new WWWForm();
 
-        string user_Type = string.Empty;
-
-		user_Type = "1";
+        string user_Type = "1";
 
 		string deviceID = SystemInfo.deviceUniqueIdentifier;
 
@@ -104,13 +102,10 @@ public class Exit_Ads : MonoBehaviour {
 
 	void ContinueSendingData(){
 		WWWForm Getfrom = new WWWForm ();
-		string urlS="";
 
 		string Rfrom = "android";
 
-		urlS = ""+gameid;
-
-		string gid = urlS.ToString();
+		string gid = ""+gameid;
 		Getfrom.AddField ("gameId", gid);
 		Getfrom.AddField ("requestFrom", Rfrom);
         // Campaigns are requested only while Sprite_Saver has no first sprite. Once downloadImg1

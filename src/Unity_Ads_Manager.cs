@@ -23,11 +23,9 @@ public class Unity_Ads_Manager : MonoBehaviour {
 		if(!Advertisement.isInitialized){
 
 			//Init
-			string storeID = gameIDAndroid;
-
 			// Runs only when not yet initialized; shows are tried later, once IsReady reports the
 			// placement.
-			Advertisement.Initialize (storeID);
+			Advertisement.Initialize (gameIDAndroid);
 
 		}//isInit
 
@@ -76,9 +74,7 @@ public class Unity_Ads_Manager : MonoBehaviour {
 
 				PlayerPrefs.SetInt ("PL_Money", theM);
 
-				string storeID = gameIDAndroid;
-
-				Advertisement.Initialize (storeID);
+				Advertisement.Initialize (gameIDAndroid);
 
 			break;
 		case ShowResult.Skipped:
@@ -97,11 +93,9 @@ public class Unity_Ads_Manager : MonoBehaviour {
 		if(!Advertisement.isInitialized){
 
 			//Init
-			string storeID = gameIDAndroid;
-
 			// When not initialized, this call only starts initialization and shows nothing, so the
 			// player must tap again.
-			Advertisement.Initialize (storeID);
+			Advertisement.Initialize (gameIDAndroid);
 
 		}//isInit
 		else{
@@ -131,9 +125,7 @@ public class Unity_Ads_Manager : MonoBehaviour {
 				//Resumer.
 				GameMM.ResumeGameRewarded();
 
-				string storeID = gameIDAndroid;
-
-				Advertisement.Initialize (storeID);
+				Advertisement.Initialize (gameIDAndroid);
 
 
 			break;
@@ -153,9 +145,7 @@ public class Unity_Ads_Manager : MonoBehaviour {
 		if(!Advertisement.isInitialized){
 
 			//Init
-			string storeID = gameIDAndroid;
-
-			Advertisement.Initialize (storeID);
+			Advertisement.Initialize (gameIDAndroid);
 
 		}//isInit
 		else{
@@ -186,9 +176,7 @@ public class Unity_Ads_Manager : MonoBehaviour {
 			// Set after moving on, which marks the bike trial as spent for Info_Prompter.
 			Info_Prompter.myInfoPrompterInstance.bikeTrialUsed = true;
 
-			string storeID = gameIDAndroid;
-
-			Advertisement.Initialize (storeID);
+			Advertisement.Initialize (gameIDAndroid);
 
 			break;
 		case ShowResult.Skipped:
@@ -207,9 +195,7 @@ public class Unity_Ads_Manager : MonoBehaviour {
 		if(!Advertisement.isInitialized){
 
 			//Init
-			string storeID = gameIDAndroid;
-
-			Advertisement.Initialize (storeID);
+			Advertisement.Initialize (gameIDAndroid);
 
 		}//isInit
 		else{
@@ -238,9 +224,7 @@ public class Unity_Ads_Manager : MonoBehaviour {
 			// Doubling is left to Menu_Manager; this handler only triggers it on Finished.
 			GameMM.DoubleFinalResult ();
 
-			string storeID = gameIDAndroid;
-
-			Advertisement.Initialize (storeID);
+			Advertisement.Initialize (gameIDAndroid);
 
 			break;
 		case ShowResult.Skipped:
