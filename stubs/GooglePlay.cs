@@ -1,5 +1,5 @@
 // Stand-in declarations for Google Play Games and Google Play services (a sign-in service and a native
-// library, not rebuilt): only the types that the first commit's interfaces name, so they compile. No job
+// library, not rebuilt): only the types that the interfaces in src/ name, so they compile. No game code
 // calls them, and no behaviour is asked of them.
 using System;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// One test a job of the menu scene, driven as a player would.
+// One test per thing a player does in the menu scene, driven as a player would.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// One test a job of the race scene, reached through the menu as a player would.
+// One test per thing a player does in the race scene, reached through the menu as a player would.
 using System.Linq;
 using UnityEngine;
 using Xunit;

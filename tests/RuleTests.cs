@@ -1,4 +1,4 @@
-// The rules and branches the jobs rest on.
+// The rules and branches that the player's actions rest on.
 using System;
 using FENLANO;
 using UnityEngine;

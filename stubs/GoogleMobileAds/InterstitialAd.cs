@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads SDK (an ad service is not rebuilt). It implements the first commit's
-// IInterstitialClient, so this file is compiled into the game's assembly (src/Game.csproj), not Stubs.
+// Stand-in for the Google Mobile Ads SDK (an ad service is not rebuilt). It implements IInterstitialClient
+// from src/, so this file is compiled into the game's assembly (src/Game.csproj), not Stubs.
 // An ad loads at once; showing prints it and reports it opened and closed.
 using System;
 using GoogleMobileAds.Common;
