@@ -51,13 +51,13 @@ public abstract class Play : IDisposable
     protected static void ToMenu() => Do("Splash_Script.TapToStart");
 
     /// <summary>From the menu through the garage and rider choice into the race on a level; unless started, it stops
-    /// once the race scene is built, before its scripts start.</summary>
+    /// once the race scene is built, before its scripts start (giving up after 600 frames).</summary>
     protected static void ToRace(int level = 0, bool started = true)
     {
         Do("Splash_Script.TapToStart", "Main_Menu_Manger.Play", "frames 60", "Garage_Manager.GoNextToCharacterSelection",
             "frames 60", "Garage_Manager.GoNextToCharacterSelection", "Level_Manager.ApplyLevel " + level);
         if (started) Do("frames 5");
-        else while (Live<Rank_Manager>() == null) Engine.RunFrame();
+        else for (int frame = 0; frame < 600 && Live<Rank_Manager>() == null; frame++) Engine.RunFrame();
     }
 
     /// <summary>Rides full throttle until the result screen opens.</summary>
